@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Line : MonoBehaviour {
+
+	public Vector3 originPosition;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void Zangeki(GameObject obj){
+		//斬撃アニメーション
+		GameObject zangeki = (GameObject)Instantiate (obj);
+		zangeki.transform.localPosition = gameObject.transform.localPosition;
+	}
+}

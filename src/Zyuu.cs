@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Zyuu : MonoBehaviour {
+
+	void OnAnimationFinish(){
+		Destroy (gameObject);
+	}
+}
