@@ -22,6 +22,7 @@ public class Player : MonoBehaviour {
 	}
 
 	void MovePlayer(){
+		transform.localPosition += new Vector3 (moveSpeed, 0, 0);
 	}
 
 	public Vector3 ReturnPosition(){

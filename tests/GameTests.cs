@@ -29,4 +29,51 @@ public class GameTests {
 		Assert.Equal (3, GameObject.Find ("Player").GetComponent<Player> ().playerHP);
 		Assert.Equal ("タッチ数=1", Text ("Debug Text"));
 	}
+
+	[Fact]
+	public void PlayerRunsAndGroundIsLaidAheadInTurn () {
+		Prototype.Run (new StringReader ("wait 23\n"));
+		Assert.Equal (4.6f, GameObject.Find ("Player").transform.position.x, 3);
+		Assert.Empty (Live ("Ground"));
+		Assert.Equal (8f, Live ("Stage2(Clone)").Single ().transform.position.x);
+		Prototype.Play (new StringReader ("wait 40\n"));
+		Assert.Empty (Live ("Stage2(Clone)"));
+		Assert.Equal (16f, Live ("Stage1(Clone)").Single ().transform.position.x);
+	}
+
+	[Fact]
+	public void AnEnemyComesEveryThreeSecondsTowardThePlayer () {
+		Prototype.Run (new StringReader ("wait 190\n"));
+		Assert.InRange (Live ("Enemy(Clone)").Single ().transform.position.x, 399, 399.9f);
+		Prototype.Play (new StringReader ("wait 180\n"));
+		Assert.Equal (2, Live ("Enemy(Clone)").Length);
+	}
+
+	[Fact]
+	public void AnEnemyThatReachesThePlayerCostsOneHpAndZeroHpIsGameOver () {
+		Prototype.Run (new StringReader ("wait 1400\n"));
+		var player = GameObject.Find ("Player");
+		Assert.Equal (2, player.GetComponent<Player> ().playerHP);
+		Assert.Null (GameObject.Find ("HP3"));
+		Assert.Equal ("", Text ("Debug Text"));
+		Prototype.Play (new StringReader ("wait 150\n"));
+		Assert.Equal ("GameOver", Text ("Debug Text"));
+		Assert.Equal (Color.clear, player.GetComponent<SpriteRenderer> ().color);
+	}
+
+	[Fact]
+	public void OnceAllTenEnemiesAreGoneItIsGameOver () {
+		Prototype.Run (new StringReader (string.Concat (Enumerable.Repeat ("mouse 700 300\n\n", 1000))));
+		Assert.Equal (3, GameObject.Find ("Player").GetComponent<Player> ().playerHP);
+		Assert.Equal ("GameOver", Text ("Debug Text"));
+	}
+
+	[Fact]
+	public void RetryLoadsThePrototypeAfresh () {
+		Prototype.Run (new StringReader ("wait 1450\nretry\n"));
+		Assert.Equal (3, GameObject.Find ("Player").GetComponent<Player> ().playerHP);
+		Assert.NotNull (GameObject.Find ("HP3"));
+		Assert.Equal (0.2f, GameObject.Find ("Player").transform.position.x);
+		Assert.Empty (Live ("Enemy(Clone)"));
+	}
 }
