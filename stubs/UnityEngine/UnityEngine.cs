@@ -20,8 +20,10 @@ namespace UnityEngine {
 
 		public static void Frame () {
 			var scripts = live.Where (g => g.activeSelf).SelectMany (g => g.components).ToList ();
-			foreach (var c in scripts.Where (started.Add).ToList ()) {
-				Call (c, "Start", null);
+			foreach (var c in scripts) {
+				if (started.Add (c)) {
+					Call (c, "Start", null);
+				}
 			}
 			var colliders = scripts.OfType<Collider2D> ().ToList ();
 			foreach (var a in colliders) {
