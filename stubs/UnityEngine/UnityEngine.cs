@@ -26,8 +26,9 @@ namespace UnityEngine {
 				}
 			}
 			var colliders = scripts.OfType<Collider2D> ().ToList ();
-			foreach (var a in colliders) {
-				foreach (var b in colliders.Skip (colliders.IndexOf (a) + 1)) {
+			for (int i = 0; i < colliders.Count; i++) {
+				for (int j = i + 1; j < colliders.Count; j++) {
+					Collider2D a = colliders[i], b = colliders[j];
 					Vector3 d = a.transform.position - b.transform.position;
 					if (Mathf.Sqrt (d.x * d.x + d.y * d.y) >= a.radius + b.radius) {
 						contacts.Remove ((a, b));
