@@ -24,7 +24,7 @@ public class GameSystem :MonoBehaviour {
 	int groundCount;
 
 	float newGroundGenerationX = 8;
-	float jusgeX = 4.4f;
+	float judgeX = 4.4f;
 
 	// Use this for initialization
 	void Start () {
@@ -35,7 +35,7 @@ public class GameSystem :MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (CheckNecessaryGenenationGround ()) {
+		if (CheckNecessaryGenerationGround ()) {
 			groundCount++;
 			Vector3 temp = nowGround.gameObject.transform.localPosition;
 			Destroy (nowGround);
@@ -49,8 +49,8 @@ public class GameSystem :MonoBehaviour {
 		}
 	}
 
-	bool CheckNecessaryGenenationGround(){
-		if (player.RetuenLocalPositionX () > jusgeX + groundX) {
+	bool CheckNecessaryGenerationGround(){
+		if (player.ReturnLocalPositionX () > judgeX + groundX) {
 			return true;
 		}
 		return false;

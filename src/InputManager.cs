@@ -27,7 +27,7 @@ public class InputManager : MonoBehaviour {
 	Vector2 touchPosition;	///タップ操作用
 	Vector2 oldPosition;
 
-	float touchLenght = 10;
+	float touchLength = 10;
 
 	private const int ZangekiCount = 20;
 
@@ -135,7 +135,7 @@ public class InputManager : MonoBehaviour {
 			Vector2 vec = oldPosition - touchPosition;
 			float a = Mathf.Sqrt (vec.x * vec.x + vec.y * vec.y);
 			string temp = "タップです";
-			if (touchLenght < a) {
+			if (touchLength < a) {
 				temp = "スワイプです";
 
 			} else {
@@ -143,7 +143,7 @@ public class InputManager : MonoBehaviour {
 				GameObject enoki = (GameObject)Instantiate (zyuuPrefab);
 				enoki.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
 			}
-			text.text = a + "=nagasa" + "  touchLength=" + touchLenght + temp;
+			text.text = a + "=nagasa" + "  touchLength=" + touchLength + temp;
 		}
 	}
 

@@ -29,11 +29,11 @@ public class Player : MonoBehaviour {
 		return transform.gameObject.transform.localPosition;
 	}
 
-	public float RetuenLocalPositionX(){
+	public float ReturnLocalPositionX(){
 		return transform.gameObject.transform.localPosition.x;
 	}
 
-	void DamegeHP(){
+	void DamageHP(){
 		Debug.Log ("ダメージをくらいました" + playerHP);
 		if (playerHP <= 0) {
 			return;
@@ -49,7 +49,7 @@ public class Player : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D c){
 		if (c.tag == "Enemy") {
 			Debug.Log ("enemyとあたりました");
-			DamegeHP ();
+			DamageHP ();
 		}
 	}
 		
