@@ -21,7 +21,7 @@ public class Enemy : MonoBehaviour {
 	}
 
 	public Vector3 GetPosition(){
-		return gameObject.transform.localPosition;
+		return transform.localPosition;
 	}
 
 	void OnTriggerEnter2D(Collider2D c){

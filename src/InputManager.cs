@@ -111,7 +111,7 @@ public class InputManager : MonoBehaviour {
 
 				//マウスがクリックされていない時に呼ばれる
 				Vector3 point2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				GameObject enoki = (GameObject)Instantiate (zyuuPrefab);
+				GameObject enoki = Instantiate (zyuuPrefab);
 				enoki.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
 			}
 			touchLine.Clear ();
@@ -140,7 +140,7 @@ public class InputManager : MonoBehaviour {
 
 			} else {
 				Vector3 point2 = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-				GameObject enoki = (GameObject)Instantiate (zyuuPrefab);
+				GameObject enoki = Instantiate (zyuuPrefab);
 				enoki.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
 			}
 			text.text = a + "=nagasa" + "  touchLength=" + touchLength + temp;

@@ -16,7 +16,7 @@ public class Line : MonoBehaviour {
 
 	public void Zangeki(GameObject obj){
 		//斬撃アニメーション
-		GameObject zangeki = (GameObject)Instantiate (obj);
-		zangeki.transform.localPosition = gameObject.transform.localPosition;
+		GameObject zangeki = Instantiate (obj);
+		zangeki.transform.localPosition = transform.localPosition;
 	}
 }

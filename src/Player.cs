@@ -26,11 +26,11 @@ public class Player : MonoBehaviour {
 	}
 
 	public Vector3 ReturnPosition(){
-		return transform.gameObject.transform.localPosition;
+		return transform.localPosition;
 	}
 
 	public float ReturnLocalPositionX(){
-		return transform.gameObject.transform.localPosition.x;
+		return transform.localPosition.x;
 	}
 
 	void DamageHP(){

@@ -140,7 +140,6 @@ namespace UnityEngine {
 		}
 
 		public bool activeSelf { get; private set; } = true;
-		public GameObject gameObject => this;
 		public Transform transform => (Transform)components[0];
 
 		public static GameObject Find (string name) => Engine.live.Find (g => g.name == name && g.activeSelf);
