@@ -37,14 +37,14 @@ public class GameSystem :MonoBehaviour {
 	void Update () {
 		if (CheckNecessaryGenerationGround ()) {
 			groundCount++;
-			Vector3 temp = nowGround.transform.localPosition;
+			Vector3 groundPosition = nowGround.transform.localPosition;
 			Destroy (nowGround);
 			if (groundCount % 2 == 1) {
 				nowGround = Instantiate( stage2Prefab );
 			} else {
 				nowGround = Instantiate( stage1Prefab );
 			}
-			nowGround.transform.localPosition = temp + new Vector3 (newGroundGenerationX, 0, 0 );
+			nowGround.transform.localPosition = groundPosition + new Vector3 (newGroundGenerationX, 0, 0 );
 			groundX = nowGround.transform.localPosition.x;
 		}
 	}

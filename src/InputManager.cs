@@ -111,8 +111,8 @@ public class InputManager : MonoBehaviour {
 
 				//マウスがクリックされていない時に呼ばれる
 				Vector3 point2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				GameObject enoki = Instantiate (zyuuPrefab);
-				enoki.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
+				GameObject zyuu = Instantiate (zyuuPrefab);
+				zyuu.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
 			}
 			touchLine.Clear ();
 			Debug.Log ("リセットしました");
@@ -133,17 +133,17 @@ public class InputManager : MonoBehaviour {
 			//指が離されたタイミングで呼ばれます
 			isTouch = false;
 			Vector2 vec = oldPosition - touchPosition;
-			float a = Mathf.Sqrt (vec.x * vec.x + vec.y * vec.y);
-			string temp = "タップです";
-			if (touchLength < a) {
-				temp = "スワイプです";
+			float distance = Mathf.Sqrt (vec.x * vec.x + vec.y * vec.y);
+			string touchType = "タップです";
+			if (touchLength < distance) {
+				touchType = "スワイプです";
 
 			} else {
 				Vector3 point2 = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-				GameObject enoki = Instantiate (zyuuPrefab);
-				enoki.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
+				GameObject zyuu = Instantiate (zyuuPrefab);
+				zyuu.transform.localPosition = new Vector3 (point2.x, point2.y, 0);
 			}
-			text.text = a + "=nagasa" + "  touchLength=" + touchLength + temp;
+			text.text = distance + "=nagasa" + "  touchLength=" + touchLength + touchType;
 		}
 	}
 

@@ -14,9 +14,9 @@ public class Line : MonoBehaviour {
 	
 	}
 
-	public void Zangeki(GameObject obj){
+	public void Zangeki(GameObject zangekiPrefab){
 		//斬撃アニメーション
-		GameObject zangeki = Instantiate (obj);
+		GameObject zangeki = Instantiate (zangekiPrefab);
 		zangeki.transform.localPosition = transform.localPosition;
 	}
 }
